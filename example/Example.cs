@@ -9,10 +9,9 @@ public static class Example {
         Time.Run(0);
         string line;
         while ((line = Console.ReadLine()) != null) {
-            var method = typeof(AdmobManager).GetMethod(line, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
             if (float.TryParse(line, out var seconds)) {
                 Time.Run(seconds);
-            } else if (method != null) {
+            } else if (typeof(AdmobManager).GetMethod(line, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly) is MethodInfo method) {
                 method.Invoke(AdmobManager.instance, null);
             } else {
                 Console.WriteLine("No such method: " + line);
