@@ -110,9 +110,7 @@ public class AdmobManager : MonoBehaviour {
         // lastShowTime to -300, this holds from the first frame.
         var passedTime = Time.time - lastShowTime > showNotOftenMin * 60;
         var passedRequest = requestCount >= showEachRequest;
-        var isFSReady = false;
-
-        isFSReady = AdMobAndroid.isInterstitalReady();
+        var isFSReady = AdMobAndroid.isInterstitalReady();
 
         // Both gates must pass; until then every call only advances requestCount, so with
         // showEachRequest = 4 the fourth call is the first that can show.
